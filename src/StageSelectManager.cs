@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets each stage button's number, rank and lock; an area opens only when the previous area has
+/// all stages at rank 3.
+/// </summary>
+public class StageSelectManager : StateBaseClass
+{
+	//マップのボタンを格納しておくAR
+	public	StageButton[]	mStageButton;
+	public	GameObject[] 	mStageButtonRoot;
+	public	GameObject		mSelectAreaButtonRoot;//親オブジェクト
+
+
+//＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝	
+	public override void Init(){
+
+		for(int area=0;area<Define.AREA_MAX_NUM;area++){
+		// Buttons per area is the array length divided by AREA_MAX_NUM; the array lists areas in
+		// order, e.g. 30 buttons over 3 areas gives index area*10+rank.
+		for(int rank=0;rank<mStageButton.Length/Define.AREA_MAX_NUM;rank++){
+			mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetSendTarget(gameObject);
+			mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetButtonNo(area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank);
+			// Areas beyond 3 get no rank or lock setup.
+			switch(area){
+				case 0:
+					mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+				break;
+				case 1:
+					if(SaveManager.instance.GetArea0AllRank3Flag()){
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+					}
+					else{
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+					}
+				break;
+				case 2:
+					if(SaveManager.instance.GetArea1AllRank3Flag()){
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+					}
+					else{
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+					}
+				break;
+				case 3:
+					if(SaveManager.instance.GetArea2AllRank3Flag()){
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+					}
+					else{
+						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+					}
+				break;
+			}
+		}
+		}
+		
+		AdManager.instance.SetFelloState(true);
+		AdManager.instance.SetBannerPos(AdManager.Pos_X.CENTER, AdManager.Pos_Y.BOTTOM);
+		AdManager.instance.ShowAdBanner(true);
+		SetState(StateMain);
+	}
+	
+//＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝
+	public void StateMain(){
+	
+	}
+
+}
