@@ -17,6 +17,7 @@ public class GlobalCameraManager : Singleton<GlobalCameraManager> {
 	public tk2dTextMesh mWindowHeightText;
 
 	public void Awake(){
+		SetInit( Screen.width, Screen.height );
 		if( SHOW_WINDOW_SIZE ){
 			mWindowWidthText.gameObject.SetActive( true );
 			mWindowHeightText.gameObject.SetActive( true );

@@ -22,7 +22,7 @@ public class SelectAreaManager : StateBaseClass
 	
 	private void StateButtonCreate(){
 		//AREAの数だけボタンを生成
-		mAreaButtons = new AreaButton[Define.AREA_MAX_NUM];
+		mAreaButtons = new AreaButton[Define.AREA_NUM];
 		for(int count=0;count<mAreaButtons.Length;count++){
 			//自オブジェクトの子にしていく
 			mAreaButtons[count] = ((GameObject)Instantiate(mSelectAreaButton.gameObject, mSelectAreaButtonRoot.transform.position , Quaternion.identity)).GetComponent<AreaButton>();

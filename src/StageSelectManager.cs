@@ -15,39 +15,39 @@ public class StageSelectManager : StateBaseClass
 //＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝＝	
 	public override void Init(){
 
-		for(int area=0;area<Define.AREA_MAX_NUM;area++){
-		// Buttons per area is the array length divided by AREA_MAX_NUM; the array lists areas in
+		for(int area=0;area<Define.AREA_NUM;area++){
+		// Buttons per area is the array length divided by AREA_NUM; the array lists areas in
 		// order, e.g. 30 buttons over 3 areas gives index area*10+rank.
-		for(int rank=0;rank<mStageButton.Length/Define.AREA_MAX_NUM;rank++){
-			mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetSendTarget(gameObject);
-			mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetButtonNo(area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank);
+		for(int rank=0;rank<mStageButton.Length/Define.AREA_NUM;rank++){
+			mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetSendTarget(gameObject);
+			mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetButtonNo(area * (mStageButton.Length/Define.AREA_NUM) + rank);
 			// Areas beyond 3 get no rank or lock setup.
 			switch(area){
 				case 0:
-					mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+					mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
 				break;
 				case 1:
 					if(SaveManager.instance.GetArea0AllRank3Flag()){
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
 					}
 					else{
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetLock(true);
 					}
 				break;
 				case 2:
 					if(SaveManager.instance.GetArea1AllRank3Flag()){
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
 					}
 					else{
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetLock(true);
 					}
 				break;
 				case 3:
 					if(SaveManager.instance.GetArea2AllRank3Flag()){
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetClearRank((int)SaveManager.instance.GetAreaRank(area,rank));
 					}
 					else{
-						mStageButton[area * (mStageButton.Length/Define.AREA_MAX_NUM) + rank].SetLock(true);
+						mStageButton[area * (mStageButton.Length/Define.AREA_NUM) + rank].SetLock(true);
 					}
 				break;
 			}

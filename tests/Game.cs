@@ -1,0 +1,39 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The engine stand-in is one global world, so the tests take turns.
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+/// <summary>The game booted through the Player, on a PlayerPrefs file of its own.</summary>
+public sealed class Game : IDisposable
+{
+	public readonly StringWriter Out = new StringWriter();
+	public readonly Player P;
+
+	public Game( string culture = "en-US", Action<string> prefs = null )
+	{
+		CultureInfo.CurrentUICulture = new CultureInfo( culture );
+		PlayerPrefs.path = Path.Combine( Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json" );
+		prefs?.Invoke( PlayerPrefs.path );
+		P = new Player( Out );
+		P.Boot();
+		P.Wait( 1f );
+	}
+
+	public void Dispose() { File.Delete( PlayerPrefs.path ); }
+
+	public void Run( params string[] lines ) { foreach( string l in lines ) { P.Run( l ); } }
+	public GameObject Find( string name ) { return P.Find( name ); }
+	public bool Shown( string name )
+	{
+		try { P.Find( name ); return true; }
+		catch( ArgumentException ) { return false; }
+	}
+	public static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+	public string Sprite( string name ) { return Find( name ).GetComponent<tk2dBaseSprite>().GetTextureName(); }
+	public bool Played( string clip ) { return AudioSource.sPlayLog.Contains( clip ); }
+}
