@@ -8,7 +8,7 @@ public class GameSaveData : MonoBehaviour
 	/// Read back when a stage has no saved rank, so it must decrypt under the seed to an integer
 	/// string or int.Parse throws.
 	/// </summary>
-	private static readonly string PREF_MAP_CLEAR_DATA_DEF		= "fDY9k0y9T6Y1YOapDqLWzA==";
+	private static readonly string PREF_MAP_CLEAR_DATA_DEF		= "uAbur/H/dFk8Do6bkAsjeg==";
 	private static readonly string PREF_MAP_CLEAR_DATA_SEED		= "T5QBQBRMLAWKEPE2";
 	
 	private static readonly string PREF_CRANE_MOVE_SPEED		= "PREF_CRANE_MOVE_SPEED";

@@ -162,6 +162,14 @@ public class Player
 	private static string Describe( GameObject go )
 	{
 		StringBuilder sb = new StringBuilder();
+		// A number is shown as one value, not as its digit sprites.
+		if( go.transform.parent != null && go.transform.parent.GetComponent<NumberSpriteManager>() != null ) { return null; }
+		if( go.GetComponent<NumberSpriteManager>() != null )
+		{
+			string digits = "";
+			foreach( Transform t in go.transform ) { if( t.gameObject.activeSelf ) { digits += t.GetComponent<tk2dBaseSprite>().GetTextureName(); } }
+			return digits.Length > 0 ? " number=" + digits : null;
+		}
 		tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
 		TextMesh text = go.GetComponent<TextMesh>();
 		tk2dTextMesh tkText = go.GetComponent<tk2dTextMesh>();

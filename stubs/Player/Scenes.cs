@@ -31,7 +31,7 @@ public static class Scenes
 			for( int i = 0; i < sMaps.Length; i++ ) { sMaps[i] = Map( i / global::Define.MAP_NUM, i % global::Define.MAP_NUM ); }
 			Resources.Register( "Scene_Title", Title() );
 			Resources.Register( "Scene_StageSelect", StageSelect() );
-			Resources.Register( "Scene_Main", Main() );
+			Resources.Register( "Scene_Main", MainScene() );
 		}
 	}
 
@@ -214,7 +214,7 @@ public static class Scenes
 	//------------------------------------------------------------------------------
 	// * Main: the 3D stage, its camera, the play UI, the pause menu and the results
 	//------------------------------------------------------------------------------
-	private static GameObject Main()
+	private static GameObject MainScene()
 	{
 		GameObject root = new GameObject( "Scene_Main" );
 		Scene_Main sm = root.AddComponent<Scene_Main>();

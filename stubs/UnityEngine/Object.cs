@@ -508,7 +508,7 @@ namespace UnityEngine
 			{
 				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
 				{
-					if( f.IsNotSerialized || f.IsInitOnly || typeof( Delegate ).IsAssignableFrom( f.FieldType ) ) { continue; }
+					if( f.IsDefined( typeof( NonSerializedAttribute ) ) || f.IsInitOnly || typeof( Delegate ).IsAssignableFrom( f.FieldType ) ) { continue; }
 					if( !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null ) { continue; }
 					f.SetValue( to, Remap( f.GetValue( from ), map ) );
 				}
