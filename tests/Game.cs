@@ -37,3 +37,14 @@ public sealed class Game : IDisposable
 	public string Sprite( string name ) { return Find( name ).GetComponent<tk2dBaseSprite>().GetTextureName(); }
 	public bool Played( string clip ) { return AudioSource.sPlayLog.Contains( clip ); }
 }
+
+public static class GameObjectExtensions
+{
+	/// <summary>The digits a NumberSpriteManager shows.</summary>
+	public static string Digits( this GameObject number )
+	{
+		string s = "";
+		foreach( Transform t in number.transform ) { if( t.gameObject.activeSelf ) { s += t.GetComponent<tk2dBaseSprite>().GetTextureName(); } }
+		return s;
+	}
+}

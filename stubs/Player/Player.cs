@@ -129,9 +129,16 @@ public class Player
 
 	private Vector3 ScreenPoint( string name )
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint( Find( name ).transform.position );
-		if( p.x < 0f || p.x > Screen.width || p.y < 0f || p.y > Screen.height ) { throw new InvalidOperationException( name + " is off screen" ); }
+		GameObject go = Find( name );
+		if( OffScreen( go ) ) { throw new InvalidOperationException( name + " is off screen" ); }
+		Vector3 p = Camera.main.WorldToScreenPoint( go.transform.position );
 		return new Vector3( p.x, p.y, 0f );
+	}
+
+	private static bool OffScreen( GameObject go )
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint( go.transform.position );
+		return p.x < 0f || p.x > Screen.width || p.y < 0f || p.y > Screen.height;
 	}
 
 	/// <summary>What the screen holds: active objects with their sprite, alpha, text, place or animation; the audio; the ads.</summary>
@@ -166,6 +173,7 @@ public class Player
 		if( go.transform.parent != null && go.transform.parent.GetComponent<NumberSpriteManager>() != null ) { return null; }
 		if( go.GetComponent<NumberSpriteManager>() != null )
 		{
+			if( OffScreen( go ) ) { return ""; }
 			string digits = "";
 			foreach( Transform t in go.transform ) { if( t.gameObject.activeSelf ) { digits += t.GetComponent<tk2dBaseSprite>().GetTextureName(); } }
 			return digits.Length > 0 ? " number=" + digits : null;
@@ -177,8 +185,7 @@ public class Player
 		Animation anim = go.GetComponent<Animation>();
 		if( sprite != null )
 		{
-			Vector3 p = Camera.main.WorldToScreenPoint( go.transform.position );
-			if( p.x < 0f || p.x > Screen.width || p.y < 0f || p.y > Screen.height ) { return ""; }
+			if( OffScreen( go ) ) { return ""; }
 			sb.AppendFormat( CultureInfo.InvariantCulture, " sprite={0} alpha={1:F2}", sprite.GetTextureName(), sprite.color.a );
 		}
 		if( text != null ) { sb.Append( " text=\"" ).Append( text.text ).Append( '"' ); }
