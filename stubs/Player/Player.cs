@@ -195,6 +195,8 @@ public class Player
 			Vector3 p = go.transform.position;
 			sb.AppendFormat( CultureInfo.InvariantCulture, " mesh={0} at ({1:F2}, {2:F2})", mesh.material != null ? mesh.material.name : "-", p.x, p.y );
 		}
+		Camera cam = go.GetComponent<Camera>();
+		if( cam != null ) { sb.AppendFormat( CultureInfo.InvariantCulture, " camera size={0:F2} at ({1:F2}, {2:F2})", cam.orthographicSize, go.transform.position.x, go.transform.position.y ); }
 		if( anim != null && anim.playingClip != null ) { sb.Append( " animation=" ).Append( anim.playingClip ); }
 		return sb.Length > 0 ? sb.ToString() : null;
 	}
