@@ -17,7 +17,7 @@ public class Serializable  {
 		PlayerPrefs.SetString( _saveKey, mString );
     }
 
-    public static void Loaddata<T>( string _saveKey, T _saveData ){
+    public static void Loaddata<T>( string _saveKey, ref T _saveData ){
 		mMemoryStream = new MemoryStream( System.Convert.FromBase64String( PlayerPrefs.GetString( _saveKey ) ) );
 		_saveData = ( T )( mBinaryFormatter.Deserialize( mMemoryStream ) );
     }
