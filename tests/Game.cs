@@ -24,6 +24,27 @@ public sealed class Game : IDisposable
 		P.Wait( 1f );
 	}
 
+	/// <summary>Into a stage the way Yes in the preview goes, with ranks of that area saved first; by default until the crane can move.</summary>
+	public static Game Stage( int area, int stage, int[] ranks = null, bool toControl = true )
+	{
+		Game g = new Game( prefs: _ =>
+		{
+			Main3DObjectManger.SetSelectAreaNo( area );
+			Main3DObjectManger.SetSelectMapNo( stage );
+			for( int i = 0; ranks != null && i < ranks.Length; i++ ) { GameSaveData.SaveMapData( area, i, ranks[i] ); }
+		} );
+		Get<SceneManager>().NextScene( SceneManager.SCENE_TYPE.MAIN );
+		g.P.Wait( 1.2f );
+		if( toControl ) { g.Until( () => MainCraneManager.Instance.GetMoveFlg(), 8f ); }
+		return g;
+	}
+
+	public void Until( Func<bool> done, float seconds )
+	{
+		for( float t = 0f; t < seconds && !done(); t += Player.FRAME ) { P.Step(); }
+		Assert.True( done() );
+	}
+
 	public void Dispose() { File.Delete( PlayerPrefs.path ); }
 
 	public void Run( params string[] lines ) { foreach( string l in lines ) { P.Run( l ); } }

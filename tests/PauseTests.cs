@@ -6,7 +6,7 @@ public class PauseTests
 	[Fact]
 	public void TheMenuPausesTheRunUntilResume()
 	{
-		using Game g = ResultTests.Play( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		g.Run( "tap CharacterStart", "wait 1", "key Escape" );
 		Transform ch = g.Find( "Character" ).transform;
 		float x = ch.position.x;
@@ -26,7 +26,7 @@ public class PauseTests
 	[Fact]
 	public void TheMenuStopsTheCraneAndEscapeOpensItOnlyWhileTheStageGoesOn()
 	{
-		using Game g = ResultTests.Play( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		g.Run( "drag Stick -64 0 0.5", "tap MenuButton" );
 		Assert.True( g.Shown( "PauseMenu" ) );
 		float x = g.Find( "Arm" ).transform.position.x;
@@ -35,7 +35,7 @@ public class PauseTests
 		Assert.Equal( 0, AdManager.instance.exchangerCount );
 		g.Run( "tap ResumeButton", "tap CharacterStart" );
 		g.Find( "Character" ).transform.position = new Vector3( -4f, -3.1f, 1000f );
-		StageTests.Until( g, () => g.Shown( "ResultFailed" ), 4f );
+		g.Until( () => g.Shown( "ResultFailed" ), 4f );
 		g.Run( "key Escape" );
 		Assert.False( g.Shown( "PauseMenu" ) );
 	}
@@ -43,7 +43,7 @@ public class PauseTests
 	[Fact]
 	public void HelpOpensOverTheMenuAndSoundFlipsTheAreaMusic()
 	{
-		using Game g = ResultTests.Play( 1, 0 );
+		using Game g = Game.Stage( 1, 0 );
 		g.Run( "tap MenuButton", "tap HelpButton" );
 		Assert.True( g.Shown( "Help" ) );
 		Assert.True( g.Shown( "PauseMenu" ) );

@@ -3,25 +3,12 @@ using Xunit;
 
 public class ResultTests
 {
-	public static Game Play( int area, int stage, int[] ranks = null )
-	{
-		Game g = new Game( prefs: _ =>
-		{
-			Main3DObjectManger.SetSelectAreaNo( area );
-			Main3DObjectManger.SetSelectMapNo( stage );
-			for( int i = 0; ranks != null && i < ranks.Length; i++ ) { GameSaveData.SaveMapData( area, i, ranks[i] ); }
-		} );
-		Game.Get<SceneManager>().NextScene( SceneManager.SCENE_TYPE.MAIN );
-		StageTests.Until( g, () => MainCraneManager.Instance != null && MainCraneManager.Instance.GetMoveFlg(), 10f );
-		return g;
-	}
-
 	// Sends the character from just before the goal, to spare the walk.
 	private static void Clear( Game g )
 	{
 		g.Run( "tap CharacterStart" );
 		g.Find( "Character" ).transform.position = new Vector3( 4.4f, 0.5f, 1000f );
-		StageTests.Until( g, () => g.Shown( "ResultClear" ), 12f );
+		g.Until( () => g.Shown( "ResultClear" ), 12f );
 		g.P.Wait( 2f );
 	}
 
@@ -38,7 +25,7 @@ public class ResultTests
 	[InlineData( 16f, 1, 2 )]
 	public void TheClearTimeGivesTheRankAndOnlyABetterRankIsSaved( float wait, int rank, int saved )
 	{
-		using Game g = Play( 0, 0, new[] { 2 } );
+		using Game g = Game.Stage( 0, 0, new[] { 2 } );
 		g.P.Wait( wait );
 		Clear( g );
 		Assert.Equal( ( (int)wait ).ToString(), g.Find( "ClearTime" ).Digits() );
@@ -57,7 +44,7 @@ public class ResultTests
 	[InlineData( 2, 9, new[] { 3 }, -1, 0 )]
 	public void NextGoesOnToTheNextStageOrAreaOrBackToStageSelect( int area, int stage, int[] ranks, int nextArea, int next )
 	{
-		using Game g = Play( area, stage, ranks );
+		using Game g = Game.Stage( area, stage, ranks );
 		Clear( g );
 		g.Run( "tap NextButton", "tap NextButton", "wait 1.2" );
 		if( nextArea >= 0 )
@@ -74,22 +61,22 @@ public class ResultTests
 	[Fact]
 	public void RetryAndStageSelectLeaveBothResults()
 	{
-		using Game g = Play( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		Clear( g );
 		g.Run( "tap RetryButton", "wait 1.2" );
 		Assert.False( g.Shown( "ResultClear" ) );
 		Assert.Equal( new Vector3( -5f, 0.5f, 1000f ), g.Find( "Character" ).transform.position );
-		StageTests.Until( g, () => MainCraneManager.Instance.GetMoveFlg(), 8f );
+		g.Until( () => MainCraneManager.Instance.GetMoveFlg(), 8f );
 		g.Find( "Character" ).transform.position = new Vector3( -4f, -3.1f, 1000f );
 		g.Run( "tap CharacterStart" );
-		StageTests.Until( g, () => g.Shown( "ResultFailed" ), 4f );
+		g.Until( () => g.Shown( "ResultFailed" ), 4f );
 		g.Run( "tap RetryButton", "wait 1.2" );
 		Assert.False( g.Shown( "ResultFailed" ) );
 		Assert.True( g.Shown( "Map1_1" ) );
-		StageTests.Until( g, () => MainCraneManager.Instance.GetMoveFlg(), 8f );
+		g.Until( () => MainCraneManager.Instance.GetMoveFlg(), 8f );
 		g.Run( "tap CharacterStart" );
 		g.Find( "Character" ).transform.position = new Vector3( -4f, -3.1f, 1000f );
-		StageTests.Until( g, () => g.Shown( "ResultFailed" ), 4f );
+		g.Until( () => g.Shown( "ResultFailed" ), 4f );
 		g.Run( "tap SteseleButton", "wait 1.2" );
 		Assert.True( g.Shown( "ReturnTitle" ) );
 	}

@@ -1,30 +1,14 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 public class StageTests
 {
-	// Into the main scene the way Yes in the preview goes, then through the intro until the crane can move.
-	public static Game Enter( int area, int stage, float wait = 8f )
-	{
-		Game g = new Game( prefs: _ => { Main3DObjectManger.SetSelectAreaNo( area ); Main3DObjectManger.SetSelectMapNo( stage ); } );
-		Game.Get<SceneManager>().NextScene( SceneManager.SCENE_TYPE.MAIN );
-		g.P.Wait( wait );
-		return g;
-	}
-
-	public static void Until( Game g, Func<bool> done, float seconds )
-	{
-		for( float t = 0f; t < seconds && !done(); t += Player.FRAME ) { g.P.Step(); }
-		Assert.True( done() );
-	}
-
 	private static MainCharacterManager.CHAR_STATE State() { return MainCharacterManager.Instance.GetState(); }
 
 	[Fact]
 	public void EnteringBuildsTheStageZoomsOutAndStartsTheClock()
 	{
-		using Game g = Enter( 1, 3, 1.2f );
+		using Game g = Game.Stage( 1, 3, toControl: false );
 		Camera cam = Game.Get<Scene_Main>().m3DCamera;
 		Assert.True( g.Shown( "Map2_4" ) );
 		Assert.Equal( "bg_area1", g.Find( "BackGround" ).GetComponent<MeshRenderer>().material.name );
@@ -32,7 +16,7 @@ public class StageTests
 		Assert.Equal( new Vector3( -5f, 0.5f, 1000f ), g.Find( "Character" ).transform.position );
 		Assert.Equal( 0.55f, cam.orthographicSize, 3 );
 		Assert.Contains( "MAIN_01(loop)", AudioManager.Instance.GetPlayingText() );
-		Until( g, () => MainCraneManager.Instance.GetMoveFlg(), 8f );
+		g.Until( () => MainCraneManager.Instance.GetMoveFlg(), 8f );
 		Assert.Equal( 5f, cam.orthographicSize, 3 );
 		Assert.True( g.Find( "StartText" ).transform.position.x < -480f );
 		g.P.Wait( 2.2f );
@@ -45,7 +29,7 @@ public class StageTests
 	[Fact]
 	public void TheCraneMovesWithinItsAnchorsAndCarriesABlockIntoTheGap()
 	{
-		using Game g = Enter( 0, 1 );
+		using Game g = Game.Stage( 0, 1 );
 		GameObject arm = g.Find( "Arm" ), block = g.Find( "Block" );
 		g.Run( "drag Stick -32 0 1" );
 		float half = -arm.transform.position.x;
@@ -65,13 +49,13 @@ public class StageTests
 		Assert.NotNull( block.GetComponent<Rigidbody>() );
 		Assert.InRange( block.transform.position.x, -0.8f, -0.2f );
 		g.Run( "tap CharacterStart" );
-		Until( g, () => State() == MainCharacterManager.CHAR_STATE.GOAL, 15f );
+		g.Until( () => State() == MainCharacterManager.CHAR_STATE.GOAL, 15f );
 	}
 
 	[Fact]
 	public void AnArmClosedOverNothingOpensAgainAndCatchesNothingLater()
 	{
-		using Game g = Enter( 0, 1 );
+		using Game g = Game.Stage( 0, 1 );
 		g.Run( "drag Stick -64 0 1.6", "tap CraneBtn", "wait 0.3", "drag Stick 0 -64 1.2", "wait 0.5" );
 		Assert.Equal( MainCraneManager.ARM_TYPE.NONE, MainCraneManager.Instance.mArmType );
 		Assert.Equal( "Map1_2(Clone)", g.Find( "Block" ).transform.parent.name );
@@ -81,7 +65,7 @@ public class StageTests
 	[Fact]
 	public void StartSendsTheCharacterTheCraneAndTheUiAway()
 	{
-		using Game g = Enter( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		Transform menu = g.Find( "MenuButton" ).transform, stick = g.Find( "JoyStick" ).transform;
 		float menuX = menu.position.x, stickX = stick.position.x;
 		g.Run( "drag Stick 0 -64 0.5", "tap CharacterStart", "wait 1.2" );
@@ -97,15 +81,15 @@ public class StageTests
 	[Fact]
 	public void OnThePlainRoadTheCharacterReachesTheGoalAndCelebrates()
 	{
-		using Game g = Enter( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		g.Run( "tap CharacterStart" );
-		Until( g, () => State() == MainCharacterManager.CHAR_STATE.GOAL, 12f );
+		g.Until( () => State() == MainCharacterManager.CHAR_STATE.GOAL, 12f );
 		Assert.Equal( Define.LAYER_CLEAR_CHARACTER, g.Find( "Character" ).layer );
 		g.P.Wait( 1.6f );
 		Assert.Equal( 0.55f, Game.Get<Scene_Main>().m3DCamera.orthographicSize, 3 );
 		Assert.NotNull( Game.Get<FireworksEffect>() );
 		Assert.True( g.Played( "se_fireworks_display_0" ) || g.Played( "se_fireworks_display_1" ) || g.Played( "se_fireworks_display_2" ) );
-		Until( g, () => g.Shown( "ResultClear" ), 8f );
+		g.Until( () => g.Shown( "ResultClear" ), 8f );
 		Assert.True( g.Played( "se_game_clear" ) );
 		Assert.Equal( "ClearStand", g.Find( "Character" ).GetComponent<Animation>().playingClip );
 	}
@@ -113,11 +97,11 @@ public class StageTests
 	[Fact]
 	public void StallingAtTheGapFails()
 	{
-		using Game g = Enter( 0, 1 );
+		using Game g = Game.Stage( 0, 1 );
 		g.Run( "tap CharacterStart" );
-		Until( g, () => State() == MainCharacterManager.CHAR_STATE.FAILED, 8f );
+		g.Until( () => State() == MainCharacterManager.CHAR_STATE.FAILED, 8f );
 		Assert.InRange( g.Find( "Character" ).transform.position.x, -1.5f, -0.5f );
-		Until( g, () => g.Shown( "ResultFailed" ), 3f );
+		g.Until( () => g.Shown( "ResultFailed" ), 3f );
 		Assert.True( g.Played( "se_game_over" ) );
 		Assert.True( StateBaseClass.CheckPauseFlg( StateBaseClass.PAUSE_LEVEL.GAME ) );
 	}
@@ -125,17 +109,17 @@ public class StageTests
 	[Fact]
 	public void AFloatingBlockTumblesTheCharacterAfterThreeSeconds()
 	{
-		using Game g = Enter( 0, 2 );
+		using Game g = Game.Stage( 0, 2 );
 		g.Run( "tap CharacterStart" );
-		Until( g, () => State() == MainCharacterManager.CHAR_STATE.TUMBLE, 8f );
+		g.Until( () => State() == MainCharacterManager.CHAR_STATE.TUMBLE, 8f );
 		Assert.Equal( "WakeUp", g.Find( "Character" ).GetComponent<Animation>().playingClip );
-		Until( g, () => g.Shown( "ResultFailed" ), 3f );
+		g.Until( () => g.Shown( "ResultFailed" ), 3f );
 	}
 
 	[Fact]
 	public void TheGoalCountsFromAQuarterBeforeItAndAFallFails()
 	{
-		using Game g = Enter( 0, 0 );
+		using Game g = Game.Stage( 0, 0 );
 		g.Run( "tap CharacterStart" );
 		Transform ch = g.Find( "Character" ).transform;
 		Collider goal = g.Find( "Goal" ).GetComponent<Collider>();
@@ -148,7 +132,7 @@ public class StageTests
 		Assert.Equal( MainCharacterManager.CHAR_STATE.GOAL, State() );
 		Assert.Equal( new Vector3( 4.9f, 0.5f, 1000f ), ch.position );
 
-		using Game f = Enter( 0, 0 );
+		using Game f = Game.Stage( 0, 0 );
 		f.Run( "tap CharacterStart" );
 		f.Find( "Character" ).transform.position = new Vector3( -4f, -3.1f, 1000f );
 		f.P.Step();
