@@ -17,6 +17,7 @@ public class PauseTests
 		Assert.Equal( x, ch.position.x );
 		Assert.Equal( clock, g.Find( "TimeText" ).GetComponent<TextMesh>().text );
 		Assert.True( AdManager.instance.bannerShown );
+		Assert.Equal( 0, AdManager.instance.exchangerCount );
 		g.Run( "tap ResumeButton", "wait 1" );
 		Assert.False( g.Shown( "PauseMenu" ) );
 		Assert.True( ch.position.x > x + 0.5f );
@@ -32,7 +33,6 @@ public class PauseTests
 		float x = g.Find( "Arm" ).transform.position.x;
 		g.Run( "drag Stick 64 0 1" );
 		Assert.Equal( x, g.Find( "Arm" ).transform.position.x );
-		Assert.Equal( 0, AdManager.instance.exchangerCount );
 		g.Run( "tap ResumeButton", "tap CharacterStart" );
 		g.Find( "Character" ).transform.position = new Vector3( -4f, -3.1f, 1000f );
 		g.Until( () => g.Shown( "ResultFailed" ), 4f );

@@ -57,11 +57,12 @@ public class StageSelectTests
 	}
 
 	[Fact]
-	public void OnlyAnUnlockedStageOpensThePreviewWhichStopsScrollingUntilNo()
+	public void OnlyAnUnlockedStageOpensThePreviewWhenStillWhichStopsScrollingUntilNo()
 	{
 		using Game g = At( 3, 2 );
-		g.Run( "tap StageButton4" );
+		g.Run( "tap StageButton4", "drag ScrollArea 100 0 0.3", "tap StageButton1" );
 		Assert.False( g.Shown( "PreviewYes" ) );
+		g.Run( "wait 1.5" );
 		g.Run( "tap StageButton3" );
 		Assert.True( g.Shown( "PreviewYes" ) );
 		Assert.True( g.Shown( "Map1_3" ) );

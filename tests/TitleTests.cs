@@ -7,16 +7,18 @@ public class TitleTests
 	public void StartFadesToStageSelectAndTapsDuringTheFadeDoNothing()
 	{
 		using Game g = new Game();
+		g.Run( "key Escape" );
+		Assert.Equal( 1, AdManager.instance.exchangerCount );
 		g.Run( "tap StartButton", "wait 0.1", "tap HelpButton", "key Escape" );
 		Assert.True( Game.Get<SceneManager>().GetFadeFlg() );
 		Assert.False( g.Shown( "Help" ) );
-		Assert.Equal( 0, AdManager.instance.exchangerCount );
+		Assert.Equal( 1, AdManager.instance.exchangerCount );
 		g.Run( "wait 1.2" );
 		Assert.False( g.Shown( "StartButton" ) );
 		Assert.True( g.Shown( "StageButton1" ) );
 		Assert.False( Game.Get<SceneManager>().GetFadeFlg() );
 		g.Run( "key Escape" );
-		Assert.Equal( 1, AdManager.instance.exchangerCount );
+		Assert.Equal( 2, AdManager.instance.exchangerCount );
 	}
 
 	[Theory]
