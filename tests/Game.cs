@@ -56,6 +56,13 @@ public sealed class Game : IDisposable
 	}
 	public static T Get<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 	public string Sprite( string name ) { return Find( name ).GetComponent<tk2dBaseSprite>().GetTextureName(); }
+	/// <summary>The rank marks lit on a stage button.</summary>
+	public int Stars( int stageButton )
+	{
+		int n = 0;
+		foreach( tk2dSprite s in Find( "StageButton" + stageButton ).GetComponentsInChildren<tk2dSprite>() ) { if( s.GetTextureName() == "star" ) { n++; } }
+		return n;
+	}
 	public bool Played( string clip ) { return AudioSource.sPlayLog.Contains( clip ); }
 }
 

@@ -12,13 +12,6 @@ public class ResultTests
 		g.P.Wait( 2f );
 	}
 
-	private static int Stars( Game g, string button )
-	{
-		int n = 0;
-		foreach( tk2dSprite s in g.Find( button ).GetComponentsInChildren<tk2dSprite>() ) { if( s.GetTextureName() == "star" ) { n++; } }
-		return n;
-	}
-
 	[Theory]
 	[InlineData( 0f, 3, 3 )]
 	[InlineData( 8f, 2, 2 )]
@@ -34,7 +27,7 @@ public class ResultTests
 		Assert.Equal( rank, AudioSource.sPlayLog.FindAll( c => c == "se_star_get" ).Count );
 		Assert.Equal( saved, GameSaveData.LoadStageData( 0, 0 ) );
 		g.Run( "tap SteseleButton", "wait 1.5" );
-		Assert.Equal( saved, Stars( g, "StageButton1" ) );
+		Assert.Equal( saved, g.Stars( 1 ) );
 	}
 
 	[Theory]

@@ -11,13 +11,6 @@ public class StageSelectTests
 		return g;
 	}
 
-	private static int Stars( Game g, int button )
-	{
-		int n = 0;
-		foreach( tk2dSprite s in g.Find( "StageButton" + button ).GetComponentsInChildren<tk2dSprite>() ) { if( s.GetTextureName() == "star" ) { n++; } }
-		return n;
-	}
-
 	[Theory]
 	[InlineData( 19, true )]
 	[InlineData( 20, false )]
@@ -28,11 +21,11 @@ public class StageSelectTests
 		Assert.Equal( "0", g.Find( "AreaStarNum2" ).Digits() );
 		Assert.Equal( locked, Object.FindObjectOfType<Scene_StageSelect>().mAreaLock[0].activeSelf );
 		Assert.True( Object.FindObjectOfType<Scene_StageSelect>().mAreaLock[1].activeSelf );
-		Assert.Equal( 3, Stars( g, 1 ) );
-		Assert.Equal( total - 18, Stars( g, 6 ) );
+		Assert.Equal( 3, g.Stars( 1 ) );
+		Assert.Equal( total - 18, g.Stars( 6 ) );
 		Assert.False( g.Find( "StageButton7" ).GetComponent<StageButton>().mLockSprite.activeSelf );
 		Assert.True( g.Find( "StageButton8" ).GetComponent<StageButton>().mLockSprite.activeSelf );
-		Assert.Equal( 0, Stars( g, 8 ) );
+		Assert.Equal( 0, g.Stars( 8 ) );
 		Assert.Equal( "10", g.Find( "StageButton10" ).GetComponent<StageButton>().mMapNumber.gameObject.Digits() );
 	}
 
