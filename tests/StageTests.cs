@@ -50,6 +50,19 @@ public class StageTests
 		Assert.InRange( block.transform.position.x, -0.8f, -0.2f );
 		g.Run( "tap CharacterStart" );
 		g.Until( () => State() == MainCharacterManager.CHAR_STATE.GOAL, 15f );
+		// After a Retry, a carry on which the arm lets the block go a step higher than it took it.
+		g.Until( () => g.Shown( "ResultClear" ), 8f );
+		g.Run( "tap RetryButton", "wait 8.03" );
+		arm = g.Find( "Arm" );
+		block = g.Find( "Block" );
+		g.Run( "drag Stick -64 0 4", "drag Stick 0 -64 3" );
+		float taken = arm.transform.position.y;
+		g.Run( "drag Stick 64 0 0.25", "tap CraneBtn", "wait 0.3", "drag Stick 0 64 1", "drag Stick 64 0 1.5", "drag Stick 0 -64 3" );
+		Assert.True( arm.transform.position.y > taken + 0.05f );
+		g.Run( "tap CraneBtn", "wait 0.3" );
+		Assert.True( block.GetComponent<Collider>().bounds.max.y < g.Find( "TumbleCheck" ).GetComponent<Collider>().bounds.min.y );
+		g.Run( "tap CharacterStart" );
+		g.Until( () => State() == MainCharacterManager.CHAR_STATE.GOAL, 15f );
 	}
 
 	[Fact]

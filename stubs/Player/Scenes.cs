@@ -356,7 +356,9 @@ public static class Scenes
 		uc.size = new Vector3( 0.6f, 0.4f, 2f );
 		under.AddComponent<MainCraneCheckUnder>();
 		cm.mCraneArmManager = am;
-		// Highest and lowest the arm goes; at the lowest a block it holds fills a gap in the road.
+		// Highest and lowest the arm goes; at the lowest the grip takes a block lying on the road. The arm
+		// stops within one physics step (0.08 at full stick) below ArmBottom, so a block let go there sits
+		// within 0.08 of the height it was taken at.
 		cm.mCraneArmAnchor = new[] { Obj( "ArmTop", crane, 0f, -1f, 0f ).transform, Obj( "ArmBottom", crane, 0f, -4.7f, 0f ).transform };
 		cm.mCraneMaterial = sCraneMat;
 		return cm;
@@ -386,7 +388,10 @@ public static class Scenes
 
 	//------------------------------------------------------------------------------
 	// * Maps: stage 1, 4, 7, 10 of an area is a plain road; 2, 5, 8 have a gap that a block must
-	//   fill; 3, 6, 9 have a block floating over the road that the character would run into.
+	//   bridge; 3, 6, 9 have a block floating over the road that the character would run into.
+	//   A gap stage's road lies 0.1 below the character's feet, so a block taken from it and let go
+	//   over the gap at the arm's lowest point touches MoveCheck (-0.2 to 0.2) and keeps its top
+	//   below TumbleCheck (from 1.05), whichever step the arm stops on.
 	//------------------------------------------------------------------------------
 	private static MainMapData Map( int area, int stage )
 	{
@@ -402,14 +407,14 @@ public static class Scenes
 		Material ground = new Material( "ground_area" + area );
 		if( type == 1 )
 		{
-			Cube( "Ground", root, new Vector3( -4.25f, -0.5f, 0f ), new Vector3( 6.5f, 1f, 2f ), ground, true );
-			Cube( "Ground", root, new Vector3( 3.75f, -0.5f, 0f ), new Vector3( 7.5f, 1f, 2f ), ground, true );
+			Cube( "Ground", root, new Vector3( -4.25f, -0.6f, 0f ), new Vector3( 6.5f, 1f, 2f ), ground, true );
+			Cube( "Ground", root, new Vector3( 3.75f, -0.6f, 0f ), new Vector3( 7.5f, 1f, 2f ), ground, true );
 		}
 		else
 		{
 			Cube( "Ground", root, new Vector3( 0f, -0.5f, 0f ), new Vector3( 15f, 1f, 2f ), ground, true );
 		}
-		Block( root, -6.5f, 0.5f );
+		Block( root, -6.5f, type == 1 ? 0.4f : 0.5f );
 		if( type == 2 ) { Block( root, 1f, 1.5f ); }
 		GameObject goal = Obj( "Goal", root, 5f, 0f, 0f );
 		goal.tag = "Goal";
