@@ -148,9 +148,8 @@ AdManager.instance.MakeVisible(false);
 	/// _createFlg　ダイアログが生成されていたら強制的に削除して新しく生成する
 	/// </summary>
 	public void CreateDialog(string _dialogText, GameObject[] target, string[] _message, string[] _buttonText, bool _createFlg = false ){
-		// Forced creation asks the existing dialog to close first; this needs a dialog to have
-		// been made before.
-		if(_createFlg){mDialogManager.SendMessage("CloseDialog");}
+		// Forced creation asks the existing dialog, if one is still there, to close first.
+		if(_createFlg && mDialogManager != null){mDialogManager.SendMessage("CloseDialog");}
 		// Only one dialog at a time; later calls return until the flag is cleared.
 		if(mDialogCreateFlg){return;}		
 

@@ -96,9 +96,9 @@ public class Scene_Title : StateBaseClass
         }
         // The current activity is looked up here rather than taken from Start, and GameFeat's show
         // receives it.
-        AndroidJavaClass classFeatAppContoller = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
-        AndroidJavaClass classPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass classFeatAppContoller = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
+        using AndroidJavaClass classPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
         // ↲ GameFeatAppContollerのshow関数に呼び出し元のアクティビティクラス情報を渡して実行
         classFeatAppContoller.CallStatic("show", currentActivity);

@@ -70,6 +70,7 @@ public class StageSelectPreview : MonoBehaviour {
         CalcManager.mCalcVector3.x = 0.0f;
         CalcManager.mCalcVector3.y = mNowMapData.GetMapHight() * (1.0f - mNowMapData.GetMapPercentage());
         CalcManager.mCalcVector3.z = 0.0f;
+        mNowMapData.transform.localPosition = CalcManager.mCalcVector3;
 
         mNowMapData.transform.parent = transform;
 

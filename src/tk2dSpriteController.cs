@@ -59,7 +59,7 @@ public class tk2dSpriteController : MonoBehaviour
     }
 
     public void SetScale( Vector2 scale ){
-        Sprite.scale = scale;
+        SetScale( scale.x, scale.y );
     }
 
     public void SetCollectionData( tk2dSpriteCollectionData newCollection ){

@@ -31,7 +31,7 @@ public class PartsTests
 		using Game g = new Game();
 		SceneManager sm = Game.Get<SceneManager>();
 		GameObject title = Game.Get<Scene_Title>().gameObject;
-		sm.CreateDialog( "Quit?", new GameObject[] { null, title }, new[] { "CloseDialog", "ClickHelpButton" }, new[] { "No", "Help" } );
+		sm.CreateDialog( "Quit?", new GameObject[] { null, title }, new[] { "CloseDialog", "ClickHelpButton" }, new[] { "No", "Help" }, true );
 		sm.CreateDialog( "Again?", new GameObject[] { null }, new[] { "CloseDialog" }, new[] { "OK" } );
 		g.P.Step();
 		Assert.Equal( "Quit?", g.Find( "DialogText" ).GetComponent<TextMesh>().text );
