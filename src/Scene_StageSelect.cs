@@ -152,8 +152,8 @@ CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
         Singleton<AudioManager>.Instance.BgmPlay(AudioManager.BGM_INDEX.TITLE, true, 0.0f, 1.0f);
 		
         
-		bool tmpFlag = false;
-		int tmpStarNum = 0;
+		bool hideRankFlg = false;
+		int starNum = 0;
 		
 		// Totals are summed with +=, so they must be zeroed before every recount.
 		for(int i = 0; i < mAreaStarNum.Length; i++)
@@ -163,9 +163,9 @@ CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
 		
 		for(int i = 0; i < mStageButton.Length; i++)
 		{
-			tmpStarNum = GameSaveData.LoadStageData(i / Define.MAP_NUM, i % Define.MAP_NUM);
+			starNum = GameSaveData.LoadStageData(i / Define.MAP_NUM, i % Define.MAP_NUM);
 			
-			mAreaStarNum[i / Define.MAP_NUM] += tmpStarNum;
+			mAreaStarNum[i / Define.MAP_NUM] += starNum;
 			
 			//エリアの最後のステージならロックUIの表示状態を更新する
 			if(i >= Define.MAP_NUM && 
@@ -175,7 +175,7 @@ CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
 				// mAreaLock[k-1] is the lock over area k; area 0 has no lock.
 				if(mAreaStarNum[i / Define.MAP_NUM - 1] < Define.NEXT_OPEN_NEED_STAR)
 				{
-					tmpFlag = true;
+					hideRankFlg = true;
 					mAreaLock[(i / Define.MAP_NUM) - 1].SetActive(true);
 				}
 				else
@@ -184,18 +184,18 @@ CalcManager.mCalcVector3.x * (STAGE_RANK_NUM - 1) * 0.5f;
 				}
 			}
 			
-			// tmpFlag never resets. After a zero-star stage or a locked area, no later stage in
+			// hideRankFlg never resets. After a zero-star stage or a locked area, no later stage in
 			// the loop shows its rank. The zero-star stage itself still gets SetClearRank(0).
-			if(!tmpFlag)
+			if(!hideRankFlg)
 			{
 				//クリアステージならランキングを表示
 				mStageButton[i].SetClearRank(GameSaveData.LoadStageData(
 				i / Define.MAP_NUM, i % Define.MAP_NUM));
 			}
 			
-			if(tmpStarNum == 0)
+			if(starNum == 0)
 			{
-				tmpFlag = true;
+				hideRankFlg = true;
 			}
 		}
 		
