@@ -111,23 +111,22 @@ public class Scene_Title : StateBaseClass
             return;
         }
 
-        int totalcearRank = 0;
-        totalcearRank = CalcRank();
+        int totalcearRank = CalcRank();
 
         UnityEngine.Debug.Log("totalcearRank = " + totalcearRank);
 
-        string testString;
+        string shareText;
         if(Define.IsEnglishLanguage())
         {
-            testString = "[Hamster Crane]" + totalcearRank + " Total acquisition star " + System.Environment.NewLine + System.Environment.NewLine + "The answer is infinite！？" + System.Environment.NewLine + "Let's make the road by operating the crane！" + System.Environment.NewLine + "market://details?id=com.example.hamster_crane";
+            shareText = "[Hamster Crane]" + totalcearRank + " Total acquisition star " + System.Environment.NewLine + System.Environment.NewLine + "The answer is infinite！？" + System.Environment.NewLine + "Let's make the road by operating the crane！" + System.Environment.NewLine + "market://details?id=com.example.hamster_crane";
         }
         else
         {
-            testString = "[ハムスタークレーン]総獲得スター" + totalcearRank + "個" + System.Environment.NewLine + System.Environment.NewLine + "答えは無限大！？" + System.Environment.NewLine + "クレーンを操作して自分だけの道を見つけ出せ！" + System.Environment.NewLine + "market://details?id=com.example.hamster_crane";
+            shareText = "[ハムスタークレーン]総獲得スター" + totalcearRank + "個" + System.Environment.NewLine + System.Environment.NewLine + "答えは無限大！？" + System.Environment.NewLine + "クレーンを操作して自分だけの道を見つけ出せ！" + System.Environment.NewLine + "market://details?id=com.example.hamster_crane";
         }
         // CallSocialIntent must exist as a Java method on the Unity activity; it receives the
         // whole share text.
-        activity.Call("CallSocialIntent", testString);
+        activity.Call("CallSocialIntent", shareText);
         Singleton<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.BUTTON_OK, false, 0.0f, 1.0f);
     }
 
