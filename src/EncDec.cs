@@ -31,8 +31,7 @@ public class EncDec : MonoBehaviour
 
 		// バイト型配列を暗号化する
 		byte[] encryptBytes = encryptor.TransformFinalBlock( sourceBytes, 0, sourceBytes.Length );
-		IDisposable disp = encryptor as IDisposable;
-		disp.Dispose();
+		encryptor.Dispose();
 
 		//バイト型配列を文字列に変換して返す
 		return Convert.ToBase64String( encryptBytes );
@@ -63,8 +62,7 @@ public class EncDec : MonoBehaviour
 
 		// バイト型配列を復号化する
 		byte[] decryptBytes = decriptor.TransformFinalBlock( sourceBytes, 0, sourceBytes.Length );
-		IDisposable disp = decriptor as IDisposable;
-		disp.Dispose();
+		decriptor.Dispose();
 
 		//バイト型配列を文字列に変換して返す
 		return System.Text.Encoding.UTF8.GetString( decryptBytes );	
